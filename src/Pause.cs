@@ -1,0 +1,156 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause and end-of-mission state for a hunt scene. The flags are static, so other scripts can read
+/// them without a reference.
+/// </summary>
+public class Pause : MonoBehaviour {
+
+	public static bool p;
+	public static bool Gameover;
+	public static bool MissionComplete;
+	
+	public GameObject TopBar;
+	public GameObject PauseMenu;
+	public GameObject GameOverDialog;
+	public GameObject MissionCompdialog;
+	
+	public AudioClip click;
+	
+	void Awake()
+	{
+	}
+	
+	// Use this for initialization
+	void Start () {
+		// Statics outlive scene loads, so they are reset here whenever a scene with this component
+		// starts.
+		p = false;
+		Gameover = false;
+		MissionComplete = false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetKeyDown(KeyCode.Escape))
+		{
+			if(p)
+			{
+				unpause();
+			}
+			else if(!p)
+			{
+				pause();
+			}
+		}
+			
+	
+	}
+	
+	public void pause()
+	{
+		// Reads the int key "sound" (default 1 when absent), which is separate from the string key
+		// "Sound" written by the main menu.
+		if(PlayerPrefs.GetInt("sound",1) == 1)
+		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		
+		// Does nothing after game over or mission complete, so the end dialogs cannot be covered
+		// by the pause menu.
+		if(!Gameover && !MissionComplete)
+		{
+			Time.timeScale = 0;
+			p = true;
+			// Needs an object tagged Player that carries a RadarSystem, or this throws.
+			GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>().enabled = false;
+			AudioListener.pause = true;
+			
+			PauseMenu.SetActive(true);
+			TopBar.SetActive(false);
+		}	
+	}
+	
+	public void unpause()
+	{
+		if(!Gameover && !MissionComplete)
+		{
+			Time.timeScale = 1;
+			GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>().enabled = true;
+			AudioListener.pause = false;
+			p = false;
+			
+			PauseMenu.SetActive(false);
+			TopBar.SetActive(true);
+		}
+	}
+	
+	public void Resume()
+	{
+		if(PlayerPrefs.GetInt("sound",1) == 1)
+		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		
+		unpause();
+		
+	}
+	
+	public void Menu()
+	{
+		if(PlayerPrefs.GetInt("sound",1) == 1)
+		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		
+		// Unpausing first puts Time.timeScale back to 1, which otherwise carries over into the
+		// loaded scene.
+		unpause();
+		Application.LoadLevel("mainmenu");
+		
+	}
+	
+	public void Restart()
+	{
+		if(PlayerPrefs.GetInt("sound",1) == 1)
+		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		
+		unpause();
+		Application.LoadLevel(Application.loadedLevel);
+	}
+	
+	public void next()
+	{
+		// Only these three scene names have a successor. From any other scene this does nothing.
+		if(Application.loadedLevelName == "gunshipbattlescene1")
+		{
+			Application.LoadLevel("gunshipbattlescene2");
+		}
+		else if(Application.loadedLevelName == "gunshipbattlescene2")
+		{
+			Application.LoadLevel("gunshipbattlescene3");
+		}
+		else if(Application.loadedLevelName == "gunshipbattlescene3")
+		{
+			Application.LoadLevel("gunshipbattlescene4");
+		}
+		
+	}
+	
+	public void GameOver()
+	{
+		// GameOver does not touch Time.timeScale, so the scene keeps running behind the dialog.
+		// Escape then calls unpause, which does nothing while Gameover is set.
+		if(!Gameover)
+		{
+			TopBar.SetActive(false);
+			GameOverDialog.SetActive(true);
+			Gameover = true;
+			p = true;
+		}
+	}
+	
+	public void Missioncomplete()
+	{
+	
+		TopBar.SetActive(false);
+		MissionCompdialog.SetActive(true);
+		MissionComplete = true;
+		p = true;
+	}
+	
+}
