@@ -220,20 +220,20 @@ public class GamePlayScript : MonoBehaviour {
 				// value captured in Start.
 				Time.fixedDeltaTime = 0.02F * Time.timeScale;
 				Time.maximumDeltaTime = Time.timeScale * initialMaxDeltaTime; 
-				if(PlayerPrefs.GetString("Sound")!="OFF")
+				if(PlayerPrefs.GetString("Sound")!="FALSE")
 				AudioListener.volume=1;
 				pause=false;
 			}
 			
 			// Pressing P while paused takes this restart branch, not resume.
-			if(Input.GetKeyUp(KeyCode.P) || GUI.Button(new Rect(Screen.width*0.7f,Screen.height*0.5f,Screen.width*0.23f,Screen.height*0.15f),"重新开始",button))
+			if(Input.GetKeyDown(KeyCode.P) || GUI.Button(new Rect(Screen.width*0.7f,Screen.height*0.5f,Screen.width*0.23f,Screen.height*0.15f),"重新开始",button))
 			{
 				UIData._Instance.ShowAd("main");
 				PlayerPrefs.SetInt("PauseMenu",0);
 				Time.timeScale = 1;
 				Time.fixedDeltaTime = 0.02F * Time.timeScale;
 				Time.maximumDeltaTime = Time.timeScale * initialMaxDeltaTime; 
-				if(PlayerPrefs.GetString("Sound")!="OFF")
+				if(PlayerPrefs.GetString("Sound")!="FALSE")
 				AudioListener.volume=1;
 				pause=false;
 				//Reload current level 
@@ -246,7 +246,7 @@ public class GamePlayScript : MonoBehaviour {
 				Time.timeScale = 1;
 				Time.fixedDeltaTime = 0.02F * Time.timeScale;
 				Time.maximumDeltaTime = Time.timeScale * initialMaxDeltaTime; 
-				if(PlayerPrefs.GetString("Sound")!="OFF")
+				if(PlayerPrefs.GetString("Sound")!="FALSE")
 				AudioListener.volume=1;
 				pause=false;
 				//Load main menu
