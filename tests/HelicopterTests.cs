@@ -39,6 +39,8 @@ public class HelicopterTests : Play {
 		Assert.NotEqual(0f, Player.localEulerAngles.y);
 		Do("touch " + Water + " Began");
 		Assert.True(Find<ParticleEmitter>().emit);
+		Do("frames 30", "hit Building");
+		Assert.Null(GameObject.FindGameObjectWithTag("Player"));
 	}
 
 	// The bounds are enforced before the frame's climb or descent, so a frame can end one step past them.
