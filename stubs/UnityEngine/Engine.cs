@@ -153,7 +153,7 @@ namespace UnityEngine {
 
 		static void Run (string method) {
 			foreach (MonoBehaviour b in Live<MonoBehaviour>()) {
-				if (!b.enabled || !b.gameObject.activeInHierarchy || b.destroyed)
+				if (!b.enabled)
 					continue;
 				if (method == "Start") {
 					if (b.started)
