@@ -33,14 +33,15 @@ public class Shell {
 
 	// One command; each input goes into the next frame, which it runs.
 	public void Do (string line) {
-		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		line = line.Trim();
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 			return;
 		try {
-			Command(w, line.Trim().Substring(w[0].Length).Trim());
+			Command(w, line.Substring(w[0].Length).Trim());
 		}
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
-			Engine.Log("cannot read: " + line.Trim());
+			Engine.Log("cannot read: " + line);
 		}
 	}
 
