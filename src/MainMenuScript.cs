@@ -212,10 +212,10 @@ public class MainMenuScript : MonoBehaviour {
 			if(PlayerPrefs.GetInt("guntwo") == 1)
 			{
 				
-				UIData._Instance .ShowAd("main");
 				
 				if(GUI.Button(new Rect(Screen.width*0.73f,Screen.height*0.3f,Screen.width*0.06f,Screen.width*0.06f),"3",levelButton))
 				{
+					UIData._Instance .ShowAd("main");
 					PlayerPrefs.SetString("MissionObjective","HUNT DOWN THE BLACK BUCK");
 					gunIndex = 0;
 					audio.PlayOneShot(clickFX);	
@@ -236,10 +236,10 @@ public class MainMenuScript : MonoBehaviour {
 			if(PlayerPrefs.GetString("UnlockedLevel4") == "TRUE")
 			{
 				
-				UIData._Instance .ShowAd("main");
 				
 				if(GUI.Button(new Rect(Screen.width*0.83f,Screen.height*0.3f,Screen.width*0.06f,Screen.width*0.06f),"4",levelButton))
 				{
+					UIData._Instance .ShowAd("main");
 					PlayerPrefs.SetString("MissionObjective","HUNT DOWN A DEER WITH A TORSO SHOT");
 					gunIndex = 0;
 					audio.PlayOneShot(clickFX);	
@@ -260,9 +260,9 @@ public class MainMenuScript : MonoBehaviour {
 			
 			if(PlayerPrefs.GetString("UnlockedLevel5") == "TRUE")
 			{
-				UIData._Instance .ShowAd("main");
 				if(GUI.Button(new Rect(Screen.width*0.93f,Screen.height*0.3f,Screen.width*0.06f,Screen.width*0.06f),"5",levelButton))
 				{
+					UIData._Instance .ShowAd("main");
 					PlayerPrefs.SetString("MissionObjective","HUNT DOWN 10 DEER WITHIN 90 SECONDS");
 					gunIndex = 0;
 					audio.PlayOneShot(clickFX);	
@@ -284,11 +284,11 @@ public class MainMenuScript : MonoBehaviour {
 					
 			if(PlayerPrefs.GetString("UnlockedLevel6") == "TRUE")
 			{
-				UIData._Instance .ShowAd("main");
 				
 				
 				if(GUI.Button(new Rect(Screen.width*0.53f,Screen.height*0.5f,Screen.width*0.06f,Screen.width*0.06f),"6",levelButton))
 				{
+					UIData._Instance .ShowAd("main");
 					PlayerPrefs.SetString("MissionObjective","HUNT DOWN ANY TWO NORDIC DEER");
 					gunIndex = 0;
 					audio.PlayOneShot(clickFX);	
@@ -309,9 +309,9 @@ public class MainMenuScript : MonoBehaviour {
 			
 			if(PlayerPrefs.GetString("UnlockedLevel7") == "TRUE")
 			{
-				UIData._Instance .ShowAd("main");
 				if(GUI.Button(new Rect(Screen.width*0.63f,Screen.height*0.5f,Screen.width*0.06f,Screen.width*0.06f),"7",levelButton))
 				{
+					UIData._Instance .ShowAd("main");
 					PlayerPrefs.SetString("MissionObjective","HUNT DOWN THE TWO BLACK BUCKS");
 					gunIndex = 0;
 					audio.PlayOneShot(clickFX);	

@@ -49,9 +49,8 @@ public class Pause : MonoBehaviour {
 	
 	public void pause()
 	{
-		// Reads the int key "sound" (default 1 when absent), which is separate from the string key
-		// "Sound" written by the main menu.
-		if(PlayerPrefs.GetInt("sound",1) == 1)
+		// Reads the string key "Sound" written by the main menu: only "FALSE" mutes the click.
+		if(PlayerPrefs.GetString("Sound")!="FALSE")
 		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
 		
 		// Does nothing after game over or mission complete, so the end dialogs cannot be covered
@@ -85,7 +84,7 @@ public class Pause : MonoBehaviour {
 	
 	public void Resume()
 	{
-		if(PlayerPrefs.GetInt("sound",1) == 1)
+		if(PlayerPrefs.GetString("Sound")!="FALSE")
 		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
 		
 		unpause();
@@ -94,7 +93,7 @@ public class Pause : MonoBehaviour {
 	
 	public void Menu()
 	{
-		if(PlayerPrefs.GetInt("sound",1) == 1)
+		if(PlayerPrefs.GetString("Sound")!="FALSE")
 		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
 		
 		// Unpausing first puts Time.timeScale back to 1, which otherwise carries over into the
@@ -106,7 +105,7 @@ public class Pause : MonoBehaviour {
 	
 	public void Restart()
 	{
-		if(PlayerPrefs.GetInt("sound",1) == 1)
+		if(PlayerPrefs.GetString("Sound")!="FALSE")
 		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
 		
 		unpause();

@@ -99,6 +99,8 @@ public class HelicopterTests : Play {
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Find<RadarSystem>().enabled);
 		Assert.True(AudioListener.pause && Active("PauseMenu") && !Active("TopBar"));
+		Assert.Equal(1, Said("sound: click"));
+		PlayerPrefs.SetString("Sound", "FALSE");
 		Do("call Pause.Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Find<RadarSystem>().enabled);
@@ -107,6 +109,7 @@ public class HelicopterTests : Play {
 		Assert.Equal(1f, Time.timeScale);
 		Do("call Pause.Menu");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
+		Assert.Equal(1, Said("sound: click"));
 	}
 
 	[Fact]

@@ -33,10 +33,13 @@ public class HuntingTests : Play {
 	public void LevelListOpensUnlockedLevelsAndStoresTheObjective () {
 		Begin("MainMenu");
 		PlayerPrefs.SetInt("gunone", 1);
-		PlayerPrefs.SetString("UnlockedLevel5", "TRUE");
-		Do("click 开始游戏");
+		PlayerPrefs.SetInt("guntwo", 1);
+		foreach (string level in new string[] { "4", "5", "6", "7" })
+			PlayerPrefs.SetString("UnlockedLevel" + level, "TRUE");
+		Do("click 开始游戏", "frames 1");
 		Assert.True(Shows("关卡") && Shows("1") && Shows("2") && Shows("5"));
-		Assert.Equal(7, GUI.drawn.FindAll(d => d.kind == "label" && d.text == "n").Count);
+		Assert.Equal(3, GUI.drawn.FindAll(d => d.kind == "label" && d.text == "n").Count);
+		Assert.Equal(1, Said("ad: UIData main"));
 		Do("click 返回");
 		Assert.True(Shows("主页"));
 		Do("click 开始游戏", "click 5");
