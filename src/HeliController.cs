@@ -394,12 +394,12 @@ public class HeliController : MonoBehaviour {
 			float ypart = Mathf.Abs(input.y);
 			if (ypart >= 0.75f) {
 				currentSpeed = Mathf.Lerp(currentSpeed, reverseSpeedMax * 
-					(((float)ypart - 0.75f)/0.25f), Time.deltaTime);
+					((ypart - 0.75f)/0.25f), Time.deltaTime);
 				transform.Translate(Vector3.forward * Time.deltaTime * currentSpeed);
 			}
 			else if (ypart < 0.75f) {
 				currentSpeed = Mathf.Lerp (currentSpeed, speedmax * 
-					((0.75f - (float)ypart)/0.75f), Time.deltaTime);
+					((0.75f - ypart)/0.75f), Time.deltaTime);
 				transform.Translate(Vector3.forward * Time.deltaTime * currentSpeed);
 			}
 			{

@@ -26,7 +26,7 @@ public class LoadingScreenScript : MonoBehaviour {
 		// Resets the time scale, which the previous scene may have left paused, so the delay timer
 		// advances.
 		Time.timeScale = 1f;
-		button.fontSize = (int)(Screen.width * 20)/1000;
+		button.fontSize = (Screen.width * 20)/1000;
 		
 		gunIndex = 0;
 		
@@ -40,7 +40,7 @@ public class LoadingScreenScript : MonoBehaviour {
 			PlayerPrefs.SetString("MissionObjective", string.Empty);
 		}
 		
-		missionObjective.fontSize = (int)(Screen.width * 40)/1000;
+		missionObjective.fontSize = (Screen.width * 40)/1000;
 		
 		// Scenes 9 to 15 suggest gun 1 unless gun 1 or 2 is already owned; scenes 17 and up
 		// suggest gun 2. Other scenes load straight away.
