@@ -132,7 +132,7 @@ public class HeliController : MonoBehaviour {
 		if (start) {
 			// Velocity is zeroed every frame so physics never drifts the helicopter; all motion
 			// comes from Translate.
-			rigidbody.velocity = new Vector3(0f,0f,0f);
+			rigidbody.velocity = Vector3.zero;
 			if (rigidbody.constraints != RigidbodyConstraints.None) {
 				rigidbody.useGravity = false;
 				rigidbody.constraints = RigidbodyConstraints.None;
@@ -153,7 +153,7 @@ public class HeliController : MonoBehaviour {
 			// Parked on the ground: position is pinned and frozen while the rotor winds down;
 			// lerping toward -0.2 lets the speed reach 0 and be clamped.
 			transform.position = fixedPosition;
-			rigidbody.velocity = new Vector3(0f,0f,0f);
+			rigidbody.velocity = Vector3.zero;
 			if (rigidbody.constraints == RigidbodyConstraints.None) {
 				rigidbody.constraints = RigidbodyConstraints.FreezePositionX
 					| RigidbodyConstraints.FreezePositionY

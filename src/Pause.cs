@@ -51,7 +51,7 @@ public class Pause : MonoBehaviour {
 	{
 		// Reads the string key "Sound" written by the main menu: only "FALSE" mutes the click.
 		if(PlayerPrefs.GetString("Sound")!="FALSE")
-		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		AudioSource.PlayClipAtPoint(click, Vector3.zero);
 		
 		// Does nothing after game over or mission complete, so the end dialogs cannot be covered
 		// by the pause menu.
@@ -85,7 +85,7 @@ public class Pause : MonoBehaviour {
 	public void Resume()
 	{
 		if(PlayerPrefs.GetString("Sound")!="FALSE")
-		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		AudioSource.PlayClipAtPoint(click, Vector3.zero);
 		
 		unpause();
 		
@@ -94,7 +94,7 @@ public class Pause : MonoBehaviour {
 	public void Menu()
 	{
 		if(PlayerPrefs.GetString("Sound")!="FALSE")
-		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		AudioSource.PlayClipAtPoint(click, Vector3.zero);
 		
 		// Unpausing first puts Time.timeScale back to 1, which otherwise carries over into the
 		// loaded scene.
@@ -106,7 +106,7 @@ public class Pause : MonoBehaviour {
 	public void Restart()
 	{
 		if(PlayerPrefs.GetString("Sound")!="FALSE")
-		AudioSource.PlayClipAtPoint(click, new Vector3(0,0,0));
+		AudioSource.PlayClipAtPoint(click, Vector3.zero);
 		
 		unpause();
 		Application.LoadLevel(Application.loadedLevel);
