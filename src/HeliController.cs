@@ -350,13 +350,10 @@ public class HeliController : MonoBehaviour {
 		// With neither button held, vertical speed decays toward zero and snaps to 0 inside plus
 		// or minus 0.1 so it does not creep forever.
 		if (forwardFID == -1 && backFID == -1) {
-			bool t = true;
 			if (currentHeightSpd >= -0.1f && currentHeightSpd <=0.1f) {
 				currentHeightSpd = 0f;
-				t = false;
 			}
-			
-			if (t) {
+			else {
 				currentHeightSpd = Mathf.Lerp(currentHeightSpd, 0f,
 					Time.deltaTime);
 			}
@@ -402,14 +399,11 @@ public class HeliController : MonoBehaviour {
 					((0.75f - ypart)/0.75f), Time.deltaTime);
 				transform.Translate(Vector3.forward * Time.deltaTime * currentSpeed);
 			}
-			{
-				
-				if (input.x != 0) {
-					// Yaw keeps turning while tilted sideways: each frame it eases toward 40 times
-					// input.x beyond the current heading.
-					rot.y = Mathf.LerpAngle(rot.y, input.x * 40 + rot.y, Time.deltaTime * 2);
-				}
-			}	
+			if (input.x != 0) {
+				// Yaw keeps turning while tilted sideways: each frame it eases toward 40 times
+				// input.x beyond the current heading.
+				rot.y = Mathf.LerpAngle(rot.y, input.x * 40 + rot.y, Time.deltaTime * 2);
+			}
 		}
 		transform.localEulerAngles = rot;
 	}
