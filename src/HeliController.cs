@@ -191,7 +191,7 @@ public class HeliController : MonoBehaviour {
 			Vector2 tPos = new Vector2(touch.position.x,
 				Screen.height-touch.position.y);
 			
-			if (touch.phase == TouchPhase.Began && !Pause.p) {
+			if (touch.phase == TouchPhase.Began && !Pause.paused) {
 				
 				// Climb and descend exclude each other: taking one releases the other's finger and
 				// restores its normal rect.
@@ -225,7 +225,7 @@ public class HeliController : MonoBehaviour {
 				}
 			}
 			
-			if (touch.phase == TouchPhase.Stationary && !Pause.p) {
+			if (touch.phase == TouchPhase.Stationary && !Pause.paused) {
 				
 				// A finger that slides off its button releases it, just as lifting the finger
 				// would.
@@ -267,7 +267,7 @@ public class HeliController : MonoBehaviour {
 				}
 			}
 			
-			if (touch.phase == TouchPhase.Moved && !Pause.p) {
+			if (touch.phase == TouchPhase.Moved && !Pause.paused) {
 				
 				if (RectForward.Contains(tPos) && forwardFID == touch.fingerId) {
 					currentHeightSpd = Mathf.Lerp(currentHeightSpd, heightSpeedMax, 
@@ -305,7 +305,7 @@ public class HeliController : MonoBehaviour {
 				}
 			}
 				
-			if (touch.phase == TouchPhase.Ended && !Pause.p) {
+			if (touch.phase == TouchPhase.Ended && !Pause.paused) {
 				
 				if (RectForward.Contains(tPos) && forwardFID == touch.fingerId) {
 					forwardFID = -1;
@@ -326,7 +326,7 @@ public class HeliController : MonoBehaviour {
 				}
 			}
 				
-			if (touch.phase == TouchPhase.Canceled && !Pause.p) {
+			if (touch.phase == TouchPhase.Canceled && !Pause.paused) {
 				
 				if (RectForward.Contains(tPos) && forwardFID == touch.fingerId) {
 					forwardFID = -1;
@@ -460,7 +460,7 @@ public class HeliController : MonoBehaviour {
 		}
 		
 		GUI.Label (new Rect (Screen.width*0.35f, Screen.height*0.375f, Screen.width*0.3f, Screen.width*0.3f), currentSpeed + string.Empty);
-		if (!Pause.p) {
+		if (!Pause.paused) {
 			GUI.DrawTexture(RectForward, Forward);
 			GUI.DrawTexture(RectBack, Back);
 	

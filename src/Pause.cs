@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Pause : MonoBehaviour {
 
-	public static bool p;
+	public static bool paused;
 	public static bool Gameover;
 	public static bool MissionComplete;
 	
@@ -25,7 +25,7 @@ public class Pause : MonoBehaviour {
 	void Start () {
 		// Statics outlive scene loads, so they are reset here whenever a scene with this component
 		// starts.
-		p = false;
+		paused = false;
 		Gameover = false;
 		MissionComplete = false;
 	}
@@ -34,11 +34,11 @@ public class Pause : MonoBehaviour {
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			if(p)
+			if(paused)
 			{
 				unpause();
 			}
-			else if(!p)
+			else if(!paused)
 			{
 				pause();
 			}
@@ -58,7 +58,7 @@ public class Pause : MonoBehaviour {
 		if(!Gameover && !MissionComplete)
 		{
 			Time.timeScale = 0;
-			p = true;
+			paused = true;
 			// Needs an object tagged Player that carries a RadarSystem, or this throws.
 			GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>().enabled = false;
 			AudioListener.pause = true;
@@ -75,7 +75,7 @@ public class Pause : MonoBehaviour {
 			Time.timeScale = 1;
 			GameObject.FindGameObjectWithTag("Player").GetComponent<RadarSystem>().enabled = true;
 			AudioListener.pause = false;
-			p = false;
+			paused = false;
 			
 			PauseMenu.SetActive(false);
 			TopBar.SetActive(true);
@@ -139,7 +139,7 @@ public class Pause : MonoBehaviour {
 			TopBar.SetActive(false);
 			GameOverDialog.SetActive(true);
 			Gameover = true;
-			p = true;
+			paused = true;
 		}
 	}
 	
@@ -149,7 +149,7 @@ public class Pause : MonoBehaviour {
 		TopBar.SetActive(false);
 		MissionCompdialog.SetActive(true);
 		MissionComplete = true;
-		p = true;
+		paused = true;
 	}
 	
 }
