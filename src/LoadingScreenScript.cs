@@ -95,10 +95,7 @@ public class LoadingScreenScript : MonoBehaviour {
 	}
 	
 	void OnGUI() {
-		if (load) {
-			
-		}
-		else {
+		if (!load) {
 			GUI.Label(new Rect(Screen.width*0.25f, Screen.height*0.1f, Screen.width*0.5f, Screen.height*0.2f),
 				"推荐的猎枪是", missionObjective);
 			if (GUI.Button (new Rect (Screen.width*0.15f, Screen.height*0.75f, Screen.width*0.35f, Screen.height*0.2f), "选择", button))
